@@ -1,0 +1,7 @@
+using System;
+
+namespace SyleTec.Design.Controls {
+    public interface IChangeable {
+        event EventHandler<EventArgs> OnChange;
+    }
+}

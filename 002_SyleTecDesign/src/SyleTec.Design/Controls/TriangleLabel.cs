@@ -1,0 +1,15 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace SyleTec.Design.Controls
+{
+	[ToolboxItem(false)]
+	public class TriangleLabel : Label
+	{
+		public TriangleLabel()
+			: base()
+		{
+
+		}
+	}
+}

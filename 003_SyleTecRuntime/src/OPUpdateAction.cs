@@ -1,0 +1,10 @@
+namespace SyleTec.Runtime.Classes
+{
+    public enum UpdateAction
+    {
+        None = 0,
+        Insert,
+        Update,
+        Delete
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace SyleTec.Runtime.Classes
+{
+	[Serializable]
+	public class RemoteMemberInfoCollection: List<RemoteMemberInfo>
+	{}
+}

@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using System.Text;
+using SyleTec.Runtime.Classes;
+
+namespace SyleTec.Runtime.Utils
+{
+	public class FileHelper
+	{
+
+		public static bool IsValidDirectoryName(string aDirectoryName)
+		{
+			string sb = GetInvalidDirNameChars();
+			for (int i = 0; i < aDirectoryName.Length; i++)
+				if (sb.IndexOf(aDirectoryName[i]) > -1)
+					return false;
+
+			return true;
+		}
+
+		private static string GetInvalidDirNameChars()
+		{
+			StringBuilder sb = new StringBuilder(StringHelper.CharArrayToString(Path.GetInvalidPathChars()));
+			sb.Append(@"\");
+			sb.Append("/");
+			return sb.ToString();
+		}
+	}
+}

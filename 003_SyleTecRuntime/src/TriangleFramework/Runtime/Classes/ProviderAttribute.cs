@@ -1,0 +1,26 @@
+using System;
+
+namespace SyleTec.Runtime.Classes
+{
+  /// <summary>
+  ///  Provider Extended Properties
+  /// </summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	public sealed class ProviderAttribute : System.Attribute
+	{
+		private readonly string id;
+
+		public ProviderAttribute(string providerId)
+		{
+			id = providerId;
+		}
+
+		public string ProviderId
+		{
+			get
+			{ 
+				return id; 
+			}
+		}
+	}
+}
