@@ -11,7 +11,7 @@ namespace SyleTec.Runtime.Classes
 	{
 		public static string CreateSettingsFileName(string aProjectFullName)
 		{
-			return string.Format(@"{0}\{1}", aProjectFullName, "optimal.designer.config");
+			return System.IO.Path.Combine(aProjectFullName, "optimal.designer.config");
 		}
 	}
 }

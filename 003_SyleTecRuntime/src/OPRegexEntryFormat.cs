@@ -4,8 +4,8 @@ namespace SyleTec.Runtime.Classes
 {
 	public enum RegexEntryFormat
 	{
-		None = 0,
-		Keyword = 1,
-		DoubleAt = 2
+		Symbol = 0,
+		Whole = 1,
+		Suffix = 2
 	}
 }

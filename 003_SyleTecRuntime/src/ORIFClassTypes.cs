@@ -24,6 +24,12 @@ namespace SyleTec.Runtime.Classes
     }
     #endregion
 
+    #region IServerProvider
+    public interface IServerProvider : IMasterDataProvider
+    {
+    }
+    #endregion
+
     #region IDataProvider
     public interface IDataProvider : IMasterDataProvider
     {

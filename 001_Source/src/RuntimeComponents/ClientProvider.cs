@@ -38,7 +38,7 @@ namespace SyleTec
 
 		public override IMasterCollectionInternal GetCollection(object[] aParameters, string aScenarioId)
 		{
-			PackagedDataObjectCollection coll = (this.Connection as IRemoteConnectionInternal).Proxy.GetObjectCollection(this.provider, aParameters, new Guid(aScenarioId));
+			RemoteMemberInfoPackageCollection coll = (this.Connection as IRemoteConnectionInternal).Proxy.GetObjectCollection(this.provider, aParameters, new Guid(aScenarioId));
 
 			IMasterCollectionInternal result = DataProviderHelper.CreateDataObjectCollection(coll);
 			result.Provider = this;
@@ -53,7 +53,7 @@ namespace SyleTec
 
 		public override IMasterObjectInternal GetObject(object[] aParameters, string aScenarioId)
 		{
-			PackagedDataObject packageObj = (this.Connection as IRemoteConnectionInternal).Proxy.GetObject(this.provider, aParameters, new Guid(aScenarioId));
+			RemoteMemberInfoPackage packageObj = (this.Connection as IRemoteConnectionInternal).Proxy.GetObject(this.provider, aParameters, new Guid(aScenarioId));
 			IMasterObjectInternal result = DataProviderHelper.CreateDataObject(packageObj);
 			result.Provider = this;
 			return result;
@@ -63,7 +63,7 @@ namespace SyleTec
 		{
 			base.ApplyUpdates(aDataObject);
 
-			if (aDataObject.State != ObjectState.Original)
+			if (aDataObject.State != ObjectState.None)
 			{
 				UpdateAction action = DataProviderHelper.GetUpdateAction(aDataObject.State);
 
@@ -111,7 +111,7 @@ namespace SyleTec
 			IMasterObjectInternal result = Activator.CreateInstance(aResultType) as IMasterObjectInternal;
 			result.Provider = this;
 			result.ProviderId = this.Id;
-			result.SetState(ObjectState.New);
+			result.SetState(ObjectState.Insert);
 			return result;
 		}
 		#endregion

@@ -11,7 +11,6 @@ using SyleTec.Runtime;
 using SyleTec.Runtime.Classes;
 using SyleTec.Runtime.Database;
 using SyleTec.Runtime.Utils;
-using SyleTec.Runtime.Exceptions;
 using SyleTec.Design;
 
 namespace SyleTec
@@ -24,7 +23,7 @@ namespace SyleTec
 	[Description( "DataProvider can manage database interaction in both Client and Client/Server applications." )]
 	[Designer( typeof(DataProviderDesigner) )]
 	[ToolboxBitmap( typeof( SyleTec.DataProvider ), "DataProviderIcon.png" )]
-	public class DataProvider : MasterDataProvider
+	public class DataProvider : MasterDataProvider, IDataProvider
 	{
 		#region Fields
 
@@ -227,7 +226,7 @@ namespace SyleTec
 		}
 
 		/// <summary>
-		/// Updates all DataObjects in the collection, which have their State set to either of <see cref="ObjectState.New"/>,
+		/// Updates all DataObjects in the collection, which have their State set to either of <see cref="ObjectState.Insert"/>,
 		/// <see cref="ObjectState.Modified"/> or <see cref="ObjectState.Deleted"/>.
 		/// </summary>
 		/// <param name="aCollection">The collection containing the objects that needs to be updated.</param>
@@ -290,7 +289,7 @@ namespace SyleTec
 		/// </summary>
 		public IMasterObjectInternal CreateNewObject()
 		{
-			return CreateNewObject( ObjectState.New );
+			return CreateNewObject( ObjectState.Insert );
 		}
 
 		private void OpenSqlConnection()
@@ -332,8 +331,8 @@ namespace SyleTec
 
 		private void HandleAutoSyncKey( IMasterObjectInternal aDataObject )
 		{
-			if( aDataObject.State == ObjectState.New )
-				foreach( MasterMemberInfo info in aDataObject.GetInfo().Members )
+			if( aDataObject.State == ObjectState.Insert )
+				foreach( IMemberInfoInternal info in aDataObject.GetInfo().Members )
 					if( info.AutoSyncKey )
 					{
 						info.InjectValue( GetLastIdentity() );

@@ -4,7 +4,6 @@ using System.Drawing;
 using SyleTec.Runtime.Components;
 using SyleTec.Runtime.Classes;
 using SyleTec.Design;
-using SyleTec.Runtime.Exceptions;
 
 namespace SyleTec
 {

@@ -25,7 +25,7 @@ namespace SyleTec.Design
         {
             ClassDefinition lMasterCollectionClass = aClass as ClassDefinition;
 
-            if (lMasterCollectionClass.ClassType == ClassType.EntityCollection)
+            if (lMasterCollectionClass.ClassType == ClassType.DataCollectionClass)
             {
                 if (!(string.IsNullOrEmpty(lMasterCollectionClass.CollectionItemType) || (string.Compare(lMasterCollectionClass.CollectionItemType.Trim(), "") == 0)))
                 {
@@ -73,9 +73,9 @@ namespace SyleTec.Design
             CodeMemberProperty lMemberProperty = base.CreateProperty(aProperty, aIsFirst, aIsLast, aClass);
 
             ClassDefinition lCollectionClassDefinition = aClass as ClassDefinition;
-            if (lCollectionClassDefinition.ClassType == ClassType.EntityCollection)
+            if (lCollectionClassDefinition.ClassType == ClassType.DataCollectionClass)
             {
-                lMemberProperty.Attributes = MemberAttributes.Public | MemberAttributes.NewKeyword | MemberAttributes.Final;
+                lMemberProperty.Attributes = MemberAttributes.Public | MemberAttributes.New | MemberAttributes.Final;
             }
             return lMemberProperty;
         }
@@ -87,12 +87,12 @@ namespace SyleTec.Design
             ClassDefinition lClass = aClass as ClassDefinition;
             switch (lClass.ClassType)
             {
-                case ClassType.DataSet:
+                case ClassType.DataClass:
                     break;
-                case ClassType.EntityObject:
+                case ClassType.DataInfoClass:
                     base.CreatePrivateFields(aMyClass, aProperties, aClass);
                     break;
-                case ClassType.EntityCollection:
+                case ClassType.DataCollectionClass:
                     break;
                 default:
                     throw new SyleTecException("No valid ClassType");
@@ -106,13 +106,13 @@ namespace SyleTec.Design
             ClassDefinition lClass = aClass as ClassDefinition;
             switch (lClass.ClassType)
             {
-                case ClassType.DataSet:
+                case ClassType.DataClass:
 
                     CodeCastExpression lCastProperty = new CodeCastExpression(MemberInfoHelper.CreateInfoClassName(aClass.ClassName), new CodeFieldReferenceExpression(new CodeThisReferenceExpression(), "info"));
                     return new CodeAssignStatement(new CodeFieldReferenceExpression(lCastProperty, CreatePropertyName(aProperty) + ".Value"), new CodePropertySetValueReferenceExpression());
-                case ClassType.EntityObject:
+                case ClassType.DataInfoClass:
                     throw new SyleTecException("Info class cannot have a SetBlock");
-                case ClassType.EntityCollection:
+                case ClassType.DataCollectionClass:
                     return CreateCollectionIndexSetBlock();
                 default:
                     throw new SyleTecException("No valid ClassType");
@@ -132,7 +132,7 @@ namespace SyleTec.Design
             ClassDefinition lClass = aClass as ClassDefinition;
             switch (lClass.ClassType)
             {
-                case ClassType.DataSet:
+                case ClassType.DataClass:
                     if (CreatePropertyName(aProperty) != "Info")
                     {
                         CodeCastExpression lCastGetProperty = new CodeCastExpression(MemberInfoHelper.CreateInfoClassName(aClass.ClassName), new CodeFieldReferenceExpression(new CodeThisReferenceExpression(), "info"));
@@ -143,9 +143,9 @@ namespace SyleTec.Design
                         CodeCastExpression lCastGetProperty = new CodeCastExpression(MemberInfoHelper.CreateInfoClassName(aClass.ClassName), new CodeFieldReferenceExpression(new CodeThisReferenceExpression(), CreateFieldName(aProperty)));
                         return new CodeMethodReturnStatement(lCastGetProperty);
                     }
-                case ClassType.EntityObject:
+                case ClassType.DataInfoClass:
                     return base.CreatePropertyGetBlock(aProperty, aClass);
-                case ClassType.EntityCollection:
+                case ClassType.DataCollectionClass:
                     return CreateCollectionIndexGetBlock(aProperty);
                 default:
                     throw new SyleTecException("Unknown exception by CreatePropertyGetBlock");
@@ -160,11 +160,11 @@ namespace SyleTec.Design
             ClassDefinition lClass = aClass as ClassDefinition;
             switch (lClass.ClassType)
             {
-                case ClassType.DataSet:
+                case ClassType.DataClass:
                     lResult = base.CreateContructor(aClass);
                     lResult.Statements.Add(CreateInfoObjectStatement(lClass));
                     break;
-                case ClassType.EntityObject:
+                case ClassType.DataInfoClass:
                     lResult = new CodeConstructor();
 
                     lResult.Parameters.Add(new CodeParameterDeclarationExpression(typeof(MasterDataObject), "aOwner"));
@@ -179,7 +179,7 @@ namespace SyleTec.Design
                     foreach (MasterClassProperty lProperty in aClass.Properties)
                         lResult.Statements.Add(CreateAddInfoToCollectionStatement(lProperty));
                     break;
-                case ClassType.EntityCollection:
+                case ClassType.DataCollectionClass:
 
                     lResult = base.CreateContructor(aClass);
                     lResult.Statements.Add(new CodeAssignStatement(

@@ -89,7 +89,7 @@ namespace SyleTec.Design
 			get
 			{
 				Debug.Assert(classes.Count > 0, "No classes in collection to define a filename");
-				return String.Format("{0}\\{1}.cs", outputDirectory, classes[0].ClassName);
+				return Path.Combine(outputDirectory, classes[0].ClassName + ".cs");
 			}
 		}
 		

@@ -42,8 +42,8 @@ namespace SyleTec.Design
 		{
 			get
 			{
-				LogHelper.WriteLog(Convert.ToString(string.Compare(Process.GetCurrentProcess().ProcessName, "devenv", true) == 0));
-				return string.Compare(Process.GetCurrentProcess().ProcessName, "devenv", true) == 0;
+				LogHelper.WriteLog(Convert.ToString(string.Compare(System.Diagnostics.Process.GetCurrentProcess().ProcessName, "devenv", true) == 0));
+				return string.Compare(System.Diagnostics.Process.GetCurrentProcess().ProcessName, "devenv", true) == 0;
 
 			}
 		}

@@ -11,11 +11,8 @@ namespace SyleTec.Design.Forms
 
     using SyleTec.Runtime.Classes;
     using SyleTec.Runtime.Database;
-    using SyleTec.Runtime.General;
     using SyleTec.Runtime.Utils;
-    using SyleTec.Design.Base;
     using SyleTec.Design.Controls;
-    using SyleTec.Design.Utils;
 
     public class DataProviderForm : MasterForm
     {
@@ -784,20 +781,20 @@ namespace SyleTec.Design.Forms
             CreateImportsList(gen.Imports);
 
             var mainClass = new ClassDefinition(ClassNameTextBox.Text);
-            mainClass.ClassType = ClassType.ClassNormal;
+            mainClass.ClassType = ClassType.DataClass;
             provider.Members.CopyInTo(mainClass.Properties);
 
             var infoClass = new ClassDefinition(MemberInfoHelper.CreateInfoClassName(ClassNameTextBox.Text));
             CreateInfoProperties(mainClass.Properties).CopyInTo(infoClass.Properties);
             infoClass.BaseType = typeof (MasterInfoClass);
-            infoClass.ClassType = ClassType.ClassInfo;
+            infoClass.ClassType = ClassType.DataInfoClass;
 
             mainClass.Properties.Add(CreateInfoProperty());
             mainClass.BaseType = typeof(MasterDataObject);
 
             var collClass = new ClassDefinition(MemberInfoHelper.CreateCollectionClassName(ClassNameTextBox.Text));
             collClass.BaseType = typeof(MasterDataObjectCollection);
-            collClass.ClassType = ClassType.ClassCollection;
+            collClass.ClassType = ClassType.DataCollectionClass;
             collClass.CollectionItemType = ClassNameTextBox.Text;
             collClass.Properties.Add(CreateCollectionIndexProperty(mainClass.ClassName));
 
@@ -874,7 +871,7 @@ namespace SyleTec.Design.Forms
             String Result = Path.GetDirectoryName(SelectedProject().FileName);
 
             if (!String.IsNullOrEmpty(SelectedFolder()))
-                Result += String.Format("\\{0}", SelectedFolder());
+                Result = Path.Combine(Result, SelectedFolder());
 
             return Result;
         }

@@ -29,13 +29,13 @@ namespace SyleTec.Runtime.Classes
 			{
 				switch (this.format)
 				{
-					case RegexEntryFormat.None:
+					case RegexEntryFormat.Symbol:
 						return this.entry;
 
-					case RegexEntryFormat.DoubleAt:
+					case RegexEntryFormat.Suffix:
 						return string.Format(@"\B@@\b{0}\b", this.entry);
 
-					case RegexEntryFormat.Keyword:
+					case RegexEntryFormat.Whole:
 						return string.Format(@"\b{0}\b", this.entry);
 
 					default:

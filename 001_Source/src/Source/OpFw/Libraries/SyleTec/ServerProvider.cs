@@ -21,19 +21,19 @@ namespace SyleTec
             RemoteRequest lRequest = (RemoteRequest) ObjectHelper.ByteArrayToObject(aRemoteRequest);
             switch (lRequest.RequestAction)
             {
-                case RemoteRequestAction.CreateProvider:
+                case RemoteRequestAction.GetAllProviderDescriptions:
                     return CreateProviderDescriptionsFromFiles();
-                case RemoteRequestAction.ProviderDetails:
+                case RemoteRequestAction.GetProviderDetails:
                     return CreateProviderDetails(lRequest.Provider);
-                case RemoteRequestAction.Alive:
+                case RemoteRequestAction.TestConnection:
                     return ObjectHelper.ObjectToByteArray(true);
-                case RemoteRequestAction.Read:
+                case RemoteRequestAction.GetDataObject:
                     return GetDataObject(lRequest);
-                case RemoteRequestAction.ReadArray:
+                case RemoteRequestAction.GetDataObjectCollection:
                     return GetDataObjectCollection(lRequest);
-                case RemoteRequestAction.Update:
+                case RemoteRequestAction.SetDataObject:
                     return SetDataObject(lRequest);
-                case RemoteRequestAction.UpdateArray:
+                case RemoteRequestAction.SetDataObjectCollection:
                     return SetDataObjectCollection(lRequest);
                 default:
                     throw new SyleTecException("Unknown remote action");
@@ -68,7 +68,7 @@ namespace SyleTec
             SetDataInServerMode(lObject);
             GetProvider(aRequest.Provider).ApplyUpdates(lObject);
 
-            if (lObject.State == ObjectState.Updated) return ObjectHelper.ObjectToByteArray(DataProviderHelper.GetObjectMembersForRemoteRequest(lObject, false)); else return null;
+            if (lObject.State == ObjectState.Edit) return ObjectHelper.ObjectToByteArray(DataProviderHelper.GetObjectMembersForRemoteRequest(lObject, false)); else return null;
         }
 
         private static byte[] GetDataObjectCollection(RemoteRequest aRequest)

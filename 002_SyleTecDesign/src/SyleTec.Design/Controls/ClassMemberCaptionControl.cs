@@ -1,0 +1,61 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SyleTec.Design.Controls
+{
+  /// <summary>
+  /// Caption row above the ClassMemberControl rows: a title over each of their columns.
+  /// </summary>
+  [ToolboxItem(false)]
+  public class ClassMemberCaptionControl : ParameterCaptionControl
+  {
+    #region Variables
+
+    private TriangleLabel AutoSyncKeyLabel;
+
+    #endregion
+
+    #region Constructor
+
+    public ClassMemberCaptionControl() : base("Member")
+    {
+      Control lCaptionPanel = Controls["MainPanel"];
+      AddTitle(lCaptionPanel, "Is key", 130);
+      AddTitle(lCaptionPanel, "Ignore update", 190);
+      AddTitle(lCaptionPanel, "Read only", 275);
+      AutoSyncKeyLabel = AddTitle(lCaptionPanel, "Auto sync key", 340);
+    }
+
+    #endregion
+
+    #region Private Methods
+
+    private TriangleLabel AddTitle(Control aParent, string aText, int aLeft)
+    {
+      TriangleLabel lLabel = new TriangleLabel();
+      lLabel.AutoSize = true;
+      lLabel.Font = new Font("Tahoma", 9F, FontStyle.Bold);
+      lLabel.ForeColor = Color.White;
+      lLabel.Location = new Point(aLeft, 1);
+      lLabel.Text = aText;
+      aParent.Controls.Add(lLabel);
+      return lLabel;
+    }
+
+    #endregion
+
+    #region Public Methods and Properties
+
+    /// <summary>
+    /// Shows or hides the title of the auto sync key column
+    /// </summary>
+    public bool ShowAutoSyncKey
+    {
+      get { return AutoSyncKeyLabel.Visible; }
+      set { AutoSyncKeyLabel.Visible = value; }
+    }
+
+    #endregion
+  }
+}
