@@ -33,6 +33,10 @@ namespace SyleTec.Design
 					visualstudio = System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.8.0") as DTE2;
 				return visualstudio;
 			}
+			set
+			{
+				visualstudio = value;
+			}
 		}
 
 		/// <summary>

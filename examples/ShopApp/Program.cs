@@ -1,0 +1,109 @@
+using System;
+using System.Configuration;
+using System.Data.SqlClient;
+using System.IO;
+using Shop;
+using SyleTec.Runtime.Utils;
+
+namespace ShopApp
+{
+    /// <summary>
+    /// Lists, adds, renames, shows and deletes the shop's customers through CustomerData.
+    /// </summary>
+    public static class Program
+    {
+        private const string Usage = "usage: ShopApp list | add NAME | rename ID NAME | show ID | delete ID";
+
+        public static int Main(string[] aArgs)
+        {
+            if (aArgs.Length == 0)
+            {
+                Console.WriteLine(Usage);
+                return 2;
+            }
+
+            string connectionString = ConfigurationManager.ConnectionStrings["Shop"].ConnectionString;
+            CreateCustomerTable(connectionString);
+            using (CustomerData data = new CustomerData(connectionString))
+                return Run(data, aArgs);
+        }
+
+        #region Commands
+
+        private static int Run(CustomerData aData, string[] aArgs)
+        {
+            switch (aArgs[0])
+            {
+                case "list":
+                    foreach (Customer customer in aData.GetCustomerCollection())
+                        Print(customer);
+                    return 0;
+
+                case "add":
+                    Customer added = aData.CreateNewCustomer();
+                    added.Name = aArgs[1];
+                    added.Active = true;
+                    added.ApplyUpdates();
+                    Console.WriteLine("Added customer {0}", added.Id);
+                    return 0;
+
+                case "rename":
+                    return WithCustomer(aData, aArgs[1], delegate(Customer aCustomer)
+                    {
+                        aCustomer.Name = aArgs[2];
+                        aCustomer.ApplyUpdates();
+                        Console.WriteLine("Renamed customer {0}", aCustomer.Id);
+                    });
+
+                case "show":
+                    return WithCustomer(aData, aArgs[1], Print);
+
+                case "delete":
+                    return WithCustomer(aData, aArgs[1], delegate(Customer aCustomer)
+                    {
+                        aCustomer.Delete();
+                        Console.WriteLine("Deleted customer {0}", aCustomer.Id);
+                    });
+
+                default:
+                    Console.WriteLine(Usage);
+                    return 2;
+            }
+        }
+
+        private static int WithCustomer(CustomerData aData, string aId, Action<Customer> aAction)
+        {
+            Customer customer = aData.GetCustomer(int.Parse(aId));
+            if (customer == null)
+            {
+                Console.WriteLine("Customer {0} not found", aId);
+                return 1;
+            }
+            aAction(customer);
+            return 0;
+        }
+
+        private static void Print(Customer aCustomer)
+        {
+            Console.WriteLine("{0,4}  {1,-30} {2}", aCustomer.Id, aCustomer.Name, aCustomer.Active ? "active" : "inactive");
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Creates the Customer table from the example's script when the database has none.
+        /// </summary>
+        private static void CreateCustomerTable(string aConnectionString)
+        {
+            try
+            {
+                DBHelper.ExecuteCmdDataSet("SELECT TOP 1 * FROM [Customer]", new SqlConnection(aConnectionString));
+            }
+            catch (SqlException)
+            {
+                string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Customer.sql");
+                DBHelper.ExecuteCmdNoResult(File.ReadAllText(script), new SqlConnection(aConnectionString));
+            }
+        }
+    }
+}
