@@ -23,6 +23,15 @@ namespace SyleTec.Tests
         }
 
         [Fact]
+        public void GetTableToUpdateStopsAtTheEndOfTheName()
+        {
+            var helper = new SqlHelper();
+            Assert.Equal("Customer", helper.GetTableToUpdate("SELECT Id, Name FROM Customer ORDER BY Name"));
+            Assert.Equal("Customer", helper.GetTableToUpdate("SELECT *\nFROM [Customer]\nWHERE Id = @Id"));
+            Assert.Equal("", helper.GetTableToUpdate("SELECT 1"));
+        }
+
+        [Fact]
         public void CreateTableSqlWritesColumnsLengthsNullsAndPrimaryKey()
         {
             var columns = new SqlTableColumnCollection();

@@ -21,10 +21,10 @@ namespace SyleTec.Design.Controls
     public ClassMemberCaptionControl() : base("Member")
     {
       Control lCaptionPanel = Controls["MainPanel"];
-      AddTitle(lCaptionPanel, "Is key", 130);
-      AddTitle(lCaptionPanel, "Ignore update", 190);
-      AddTitle(lCaptionPanel, "Read only", 275);
-      AutoSyncKeyLabel = AddTitle(lCaptionPanel, "Auto sync key", 340);
+      AddTitle(lCaptionPanel, "Is key", 126);
+      AddTitle(lCaptionPanel, "Ignore update", 182);
+      AddTitle(lCaptionPanel, "Read only", 269);
+      AutoSyncKeyLabel = AddTitle(lCaptionPanel, "Auto sync key", 332);
     }
 
     #endregion
@@ -35,9 +35,8 @@ namespace SyleTec.Design.Controls
     {
       TriangleLabel lLabel = new TriangleLabel();
       lLabel.AutoSize = true;
-      lLabel.Font = new Font("Tahoma", 9F, FontStyle.Bold);
       lLabel.ForeColor = Color.White;
-      lLabel.Location = new Point(aLeft, 1);
+      lLabel.Location = new Point((int)(aLeft * AutoScaleFactor.Width), 3);
       lLabel.Text = aText;
       aParent.Controls.Add(lLabel);
       return lLabel;

@@ -43,37 +43,15 @@ namespace SyleTec.Design.Controls
 
 		#region Private / Protected Methods
 
-		protected override void WndProc(ref Message m) 
+		/// <summary>
+		/// Raises BeforeTabChange before the current tab is left; cancelling it keeps the tab.
+		/// </summary>
+		protected override void OnDeselecting(TabControlCancelEventArgs e)
 		{
-			bool passMessageOn = true;
-			
-			if (m.Msg == 0x204E) // This is the wm we are interested in
-			{
-				NMHDR nm = (NMHDR) m.GetLParam(typeof(NMHDR));
-				// We are looking for TCN_SELCHANGING
-				if (nm.code == -552) 
-				{
-					// Create our event args
-					BeforeTabChangeEventArgs args = new BeforeTabChangeEventArgs(SelectedIndex);
-
-					// Fire event
-					FireBeforeChangeEvent(args);
-					
-					passMessageOn = !args.Cancel;
-					
-					// They are not allowed to change
-					if (args.Cancel) 
-						m.Result = (IntPtr)1;
-					else 
-						m.Result = (IntPtr)0;
-				}
-			}
-			
-			// Pass message on to the control
-			if (passMessageOn) 
-			{	
-				base.WndProc (ref m);
-			}
+			BeforeTabChangeEventArgs args = new BeforeTabChangeEventArgs(SelectedIndex);
+			FireBeforeChangeEvent(args);
+			e.Cancel = args.Cancel;
+			base.OnDeselecting(e);
 		}
 		
 		#endregion

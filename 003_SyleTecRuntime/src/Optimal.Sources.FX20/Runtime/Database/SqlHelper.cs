@@ -211,6 +211,8 @@ namespace SyleTec.Runtime.Database
 				for (counter = index; counter < sql.Length; counter ++)
 					if (IsValidNameCharacter(sql[counter]))
 						tableName.Append(sql[counter]);
+					else if (tableName.Length > 0)
+						break;
 			}
 
 			return tableName.ToString();
