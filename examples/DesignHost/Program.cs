@@ -15,12 +15,14 @@ namespace DesignHost
 {
     public static class Program
     {
-        private const string Usage = "usage: DesignHost SOLUTION-FOLDER CODE-FILE [ASSEMBLY-FILE COMPONENT-TYPE]";
+        private const string Usage = "usage: DesignHost SOLUTION-FOLDER CODE-FILE [data | server | client URL | load ASSEMBLY-FILE COMPONENT-TYPE]";
 
         [STAThread]
         public static int Main(string[] aArgs)
         {
-            if (aArgs.Length != 2 && aArgs.Length != 4)
+            string mode = aArgs.Length > 2 ? aArgs[2] : "data";
+            int expected = mode == "client" ? 4 : mode == "load" ? 5 : 3;
+            if (aArgs.Length < 2 || (aArgs.Length > 2 && aArgs.Length != expected))
             {
                 Console.WriteLine(Usage);
                 return 2;
@@ -29,12 +31,28 @@ namespace DesignHost
             var surface = new DesignSurface(typeof(Form));
             var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
             string connectionString = ConfigurationManager.ConnectionStrings["Shop"].ConnectionString;
-            if (aArgs.Length == 4)
-                LoadComponents(host, Assembly.LoadFrom(aArgs[2]).GetType(aArgs[3], true), connectionString);
+            if (mode == "load")
+                LoadComponents(host, Assembly.LoadFrom(aArgs[3]).GetType(aArgs[4], true), connectionString);
+            else if (mode == "server")
+                host.Container.Add(new SyleTec.ServerProvider(), "serverProvider1");
+            else if (mode == "client")
+                CreateClientComponents(host, aArgs[3]);
             else
                 CreateComponents(host, connectionString);
             Application.Run(new ComponentTray(host));
             return 0;
+        }
+
+        /// <summary>
+        /// A client component's parts: a RemoteConnection to the web service and a ClientProvider using it.
+        /// </summary>
+        public static void CreateClientComponents(IDesignerHost aHost, string aUrl)
+        {
+            var connection = new SyleTec.RemoteConnection { Url = aUrl };
+            aHost.Container.Add(connection, "remoteConnection1");
+            var client = new SyleTec.ClientProvider();
+            aHost.Container.Add(client, "clientProvider1");
+            client.Connection = connection;
         }
 
         /// <summary>

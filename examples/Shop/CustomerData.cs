@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.Data.SqlClient;
 
 namespace Shop
@@ -7,7 +8,7 @@ namespace Shop
     /// <summary>
     /// The shop's data component: its DataProvider reads and writes the Customer table.
     /// </summary>
-    public class CustomerData : Component
+    public class CustomerData : Component, ICustomerData
     {
         #region SyleTec auto generated code. Do not modify!
 
@@ -44,6 +45,9 @@ namespace Shop
         public CustomerData()
         {
             InitializeComponent();
+            ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings["Shop"];
+            if (setting != null)
+                shopConnection.ConnectionString = setting.ConnectionString;
         }
 
         public CustomerData(string aConnectionString) : this()

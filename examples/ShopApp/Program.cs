@@ -2,35 +2,42 @@ using System;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using Shop;
 using SyleTec.Runtime.Utils;
 
 namespace ShopApp
 {
     /// <summary>
-    /// Lists, adds, renames, shows and deletes the shop's customers through CustomerData.
+    /// Lists, adds, renames, shows and deletes the shop's customers through CustomerData, or through the shop's
+    /// web service with RemoteCustomerData.
     /// </summary>
     public static class Program
     {
-        private const string Usage = "usage: ShopApp list | add NAME | rename ID NAME | show ID | delete ID";
+        private const string Usage = "usage: ShopApp [--remote URL] list | add NAME | rename ID NAME | show ID | delete ID";
 
         public static int Main(string[] aArgs)
         {
-            if (aArgs.Length == 0)
+            if (aArgs.Length == 0 || (aArgs[0] == "--remote" && aArgs.Length < 3))
             {
                 Console.WriteLine(Usage);
                 return 2;
             }
 
-            string connectionString = ConfigurationManager.ConnectionStrings["Shop"].ConnectionString;
-            CreateCustomerTable(connectionString);
-            using (CustomerData data = new CustomerData(connectionString))
+            if (aArgs[0] == "--remote")
+            {
+                using (ICustomerData remote = new RemoteCustomerData(aArgs[1]))
+                    return Run(remote, aArgs.Skip(2).ToArray());
+            }
+
+            CreateCustomerTable(ConfigurationManager.ConnectionStrings["Shop"].ConnectionString);
+            using (ICustomerData data = new CustomerData())
                 return Run(data, aArgs);
         }
 
         #region Commands
 
-        private static int Run(CustomerData aData, string[] aArgs)
+        private static int Run(ICustomerData aData, string[] aArgs)
         {
             switch (aArgs[0])
             {
@@ -71,7 +78,7 @@ namespace ShopApp
             }
         }
 
-        private static int WithCustomer(CustomerData aData, string aId, Action<Customer> aAction)
+        private static int WithCustomer(ICustomerData aData, string aId, Action<Customer> aAction)
         {
             Customer customer = aData.GetCustomer(int.Parse(aId));
             if (customer == null)

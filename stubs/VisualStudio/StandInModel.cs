@@ -109,7 +109,7 @@ namespace SyleTec.Stubs.VisualStudio
         {
             XDocument project = XDocument.Load(file);
             var names = project.Descendants("Reference").Select(r => ((string)r.Attribute("Include")).Split(',')[0])
-                .Concat(project.Descendants("ProjectReference").Select(r => Path.GetFileNameWithoutExtension((string)r.Attribute("Include"))));
+                .Concat(project.Descendants("ProjectReference").Select(r => Path.GetFileNameWithoutExtension(((string)r.Attribute("Include")).Replace('\\', '/'))));
             return AutomationProxy.Create<References>(new ReferencesModel(this, names.Select(n => AutomationProxy.Create<Reference3>(new PropertyModel(n)))));
         }
 
@@ -117,10 +117,12 @@ namespace SyleTec.Stubs.VisualStudio
 
         internal Reference AddReference(string aElement, string aInclude)
         {
-            XDocument project = XDocument.Load(file);
+            XDocument project = XDocument.Load(file, LoadOptions.PreserveWhitespace);
+            if (project.Descendants(aElement).Any(e => string.Equals((string)e.Attribute("Include"), aInclude, StringComparison.OrdinalIgnoreCase)))
+                return null;
             var group = new XElement("ItemGroup", new XElement(aElement, new XAttribute("Include", aInclude)));
             project.Root.Add(group);
-            project.Save(file);
+            File.WriteAllText(file, project.ToString(SaveOptions.DisableFormatting));
             return null;
         }
 

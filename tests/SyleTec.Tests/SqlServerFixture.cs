@@ -5,6 +5,9 @@ using System.Net;
 using System.Net.Sockets;
 using Xunit;
 
+// The designers share one Visual Studio (VisualStudio.VisualStudioInstance) and open modal forms: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SyleTec.Tests
 {
     /// <summary>

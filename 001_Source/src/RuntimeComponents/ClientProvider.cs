@@ -54,6 +54,8 @@ namespace SyleTec
 		public override IMasterObjectInternal GetObject(object[] aParameters, string aScenarioId)
 		{
 			RemoteMemberInfoPackage packageObj = (this.Connection as IRemoteConnectionInternal).Proxy.GetObject(this.provider, aParameters, new Guid(aScenarioId));
+			if (packageObj == null)
+				return null;
 			IMasterObjectInternal result = DataProviderHelper.CreateDataObject(packageObj);
 			result.Provider = this;
 			return result;

@@ -65,7 +65,7 @@ namespace SyleTec
 					dirty	= true;
 				}
 				
-				if( dirty )
+				if( dirty && url.Trim() != "" )
 				{
 					proxy.Url		= url;
 					proxy.Timeout	= timeOut;

@@ -23,7 +23,8 @@ namespace SyleTec.Runtime.Components
 
     public MasterWSProxy(IRemoteConnection aConnection)
     {
-      this.Url = aConnection.Url;
+      if (aConnection.Url.Trim() != "") // an empty Url is reported by TestConnection
+        this.Url = aConnection.Url;
       this.Timeout = aConnection.TimeOut;
     }
               

@@ -78,7 +78,8 @@ namespace SyleTec
 
         private static byte[] GetDataObject(RemoteRequest aRequest)
         {
-            return ObjectHelper.ObjectToByteArray(DataProviderHelper.GetObjectMembersForRemoteRequest(GetProvider(aRequest.Provider).GetObject((Object[])aRequest.Parameters, aRequest.ScenarioId.ToString()), true));
+            IMasterObjectInternal lObject = GetProvider(aRequest.Provider).GetObject((Object[])aRequest.Parameters, aRequest.ScenarioId.ToString());
+            if (lObject == null) return null; else return ObjectHelper.ObjectToByteArray(DataProviderHelper.GetObjectMembersForRemoteRequest(lObject, true));
         }
 
         private static DataProvider GetProvider(ProviderDescription aProvider)
