@@ -1,6 +1,7 @@
+using System.Reflection;
 using SyleTec.Design;
+using SyleTec.Design.Forms;
 using SyleTec.Runtime.Classes;
-using SyleTec.Runtime.Database;
 
 namespace SyleTec.Tests
 {
@@ -10,7 +11,8 @@ namespace SyleTec.Tests
     public static class TestHelper
     {
         /// <summary>
-        /// The three classes of a data class as DataProviderForm.GenerateClass defines them; returns the file written.
+        /// The three classes of a data class as DataProviderForm.GenerateClass defines them (its info members by the form's
+        /// own CreateInfoProperties); returns the file written.
         /// </summary>
         public static string GenerateDataClasses(string aDirectory, string aNameSpace, string aClassName, MasterClassPropertyCollection aMembers)
         {
@@ -22,17 +24,9 @@ namespace SyleTec.Tests
             aMembers.CopyInTo(mainClass.Properties);
 
             var infoClass = new ClassDefinition(MemberInfoHelper.CreateInfoClassName(aClassName)) { ClassType = ClassType.DataInfoClass, BaseType = typeof(MasterInfoClass) };
-            foreach (ClassProperty original in mainClass.Properties)
-                infoClass.Properties.Add(new ClassProperty
-                {
-                    Name = original.Name,
-                    PropertyType = TriangleDBTypeCollection.GetMemberInfoType(original.PropertyType),
-                    IsKey = original.IsKey,
-                    IgnoreUpdate = original.IgnoreUpdate,
-                    ReadOnly = true,
-                    TargetIsReadOnly = original.ReadOnly,
-                    AutoSyncKey = original.AutoSyncKey
-                });
+            var infoProperties = (MasterClassPropertyCollection)typeof(DataProviderForm).GetMethod("CreateInfoProperties", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { mainClass.Properties });
+            infoProperties.CopyInTo(infoClass.Properties);
             mainClass.Properties.Add(new ClassProperty { Name = "Info", ProperyTypeString = infoClass.ClassName, ReadOnly = true });
 
             var collClass = new ClassDefinition(MemberInfoHelper.CreateCollectionClassName(aClassName))
