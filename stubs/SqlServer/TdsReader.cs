@@ -5,7 +5,6 @@ namespace SqlServerStandIn;
 
 public sealed class TdsReader
 {
-    private static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
     private readonly byte[] data;
     private int position;
 
@@ -119,8 +118,8 @@ public sealed class TdsReader
                     : (((long)BitConverter.ToInt32(aData, 0) << 32) | BitConverter.ToUInt32(aData, 4)) / 10000m;
             case 0x6F: case 0x3D: case 0x3A: // DATETIMN DATETIME SMALLDATETIME
                 return aData.Length == 4
-                    ? BaseDate.AddDays(BitConverter.ToUInt16(aData, 0)).AddMinutes(BitConverter.ToUInt16(aData, 2))
-                    : BaseDate.AddDays(BitConverter.ToInt32(aData, 0)).AddTicks((long)Math.Round(BitConverter.ToUInt32(aData, 4) * (double)TimeSpan.TicksPerSecond / 300));
+                    ? TokenWriter.BaseDate.AddDays(BitConverter.ToUInt16(aData, 0)).AddMinutes(BitConverter.ToUInt16(aData, 2))
+                    : TokenWriter.BaseDate.AddDays(BitConverter.ToInt32(aData, 0)).AddTicks((long)Math.Round(BitConverter.ToUInt32(aData, 4) * (double)TimeSpan.TicksPerSecond / 300));
             case 0x24: // GUID
                 return new Guid(aData);
             case 0x6A: case 0x6C: // DECIMAL NUMERIC: sign byte, then the magnitude little-endian

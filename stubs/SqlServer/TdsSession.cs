@@ -44,10 +44,7 @@ public sealed class TdsSession
                             WriteMessage(attention.ToArray());
                             break;
                         default:
-                            var error = new TokenWriter();
-                            error.Error(string.Format("Packet type 0x{0:X2} is not supported by this stand-in", type));
-                            error.Done(TokenWriter.DoneError, 0);
-                            WriteMessage(error.ToArray());
+                            WriteMessage(ErrorReply(string.Format("Packet type 0x{0:X2} is not supported by this stand-in", type), TokenWriter.DoneToken));
                             break;
                     }
                 }
@@ -166,12 +163,7 @@ public sealed class TdsSession
             : string.Equals(r.Unicode(nameLength), "sp_executesql", StringComparison.OrdinalIgnoreCase);
         r.UShort(); // option flags
         if (!executeSql)
-        {
-            var w = new TokenWriter();
-            w.Error("Only sp_executesql is supported by this stand-in");
-            w.Done(TokenWriter.DoneError, 0, TokenWriter.DoneProcToken);
-            return w.ToArray();
-        }
+            return ErrorReply("Only sp_executesql is supported by this stand-in", TokenWriter.DoneProcToken);
 
         string sql = null;
         var parameters = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -190,12 +182,17 @@ public sealed class TdsSession
         }
         catch (NotSupportedException e)
         {
-            var w = new TokenWriter();
-            w.Error(e.Message);
-            w.Done(TokenWriter.DoneError, 0, TokenWriter.DoneProcToken);
-            return w.ToArray();
+            return ErrorReply(e.Message, TokenWriter.DoneProcToken);
         }
         return aRunner.RunRpc(sql, parameters);
+    }
+
+    private static byte[] ErrorReply(string aMessage, byte aDoneToken)
+    {
+        var w = new TokenWriter();
+        w.Error(aMessage);
+        w.Done(TokenWriter.DoneError, 0, aDoneToken);
+        return w.ToArray();
     }
 
     #endregion

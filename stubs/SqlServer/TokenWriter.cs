@@ -13,7 +13,8 @@ public sealed class TokenWriter
 
     // SQL_Latin1_General_CP1_CI_AS: LCID 0x0409, case and accent flags, sort id 52 (code page 1252).
     public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
-    private static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
+    /// <summary>Day 0 of SQL Server's datetime.</summary>
+    public static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
 
     private readonly MemoryStream data = new MemoryStream();
     private readonly BinaryWriter w;

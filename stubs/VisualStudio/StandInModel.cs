@@ -89,8 +89,6 @@ namespace SyleTec.Stubs.VisualStudio
 
         public string get_FileName() { return file; }
 
-        public string get_FullName() { return file; }
-
         public Properties get_Properties() { return AutomationProxy.Create<Properties>(this); }
 
         public Property Item(object aName)
@@ -158,8 +156,6 @@ namespace SyleTec.Stubs.VisualStudio
 
         public IEnumerator GetEnumerator() { return references.GetEnumerator(); }
 
-        public int get_Count() { return references.Count; }
-
         public Reference Add(string aName) { return project.AddReference("Reference", aName); }
 
         public Reference AddProject(Project aProject) { return project.AddReference("ProjectReference", project.RelativePath(aProject.FileName)); }
@@ -201,10 +197,7 @@ namespace SyleTec.Stubs.VisualStudio
 
         public ProjectItem AddFromFile(string aFileName)
         {
-            string path = Path.GetFullPath(aFileName);
-            if (Path.GetDirectoryName(path) != folder)
-                project.AddReference("Compile", project.RelativePath(path));
-            return ItemModel.Create(project, path);
+            return ItemModel.Create(project, Path.GetFullPath(aFileName));
         }
     }
 
