@@ -20,6 +20,9 @@ namespace SyleTec.Tests
 
             var names = found.ConvertAll(p => p.ParameterName);
             Assert.Equal(new[] { "@Id", "@Name" }, names);
+
+            new SqlHelper().GetParameters(found, "SELECT * FROM Customer WHERE Name = @Customer_Name");
+            Assert.Equal("@Customer_Name", found[0].ParameterName);
         }
 
         [Fact]
@@ -29,6 +32,7 @@ namespace SyleTec.Tests
             Assert.Equal("Customer", helper.GetTableToUpdate("SELECT Id, Name FROM Customer ORDER BY Name"));
             Assert.Equal("Customer", helper.GetTableToUpdate("SELECT *\nFROM [Customer]\nWHERE Id = @Id"));
             Assert.Equal("", helper.GetTableToUpdate("SELECT 1"));
+            Assert.Equal("Order_Line", helper.GetTableToUpdate("SELECT * FROM Order_Line"));
         }
 
         [Fact]

@@ -346,7 +346,7 @@ namespace SyleTec.Runtime.Database
 
 		/// <summary>
 		/// The function will return true if in input character is a valid character for
-		/// a parameter name. The valid value can start with '@', and contains only a-z, A-Z, and 0-9.
+		/// a parameter name. The valid value can start with '@', and contains only a-z, A-Z, 0-9 and '_'.
 		/// </summary>
 		/// <param name="aValue">Character that requires to be tested.</param>
 		/// <returns>if input character is a valid character for a parameter name return true.</returns>
@@ -356,7 +356,7 @@ namespace SyleTec.Runtime.Database
 			return ( intVal >= this.index_a && intVal <= this.index_z ) ||
 					( intVal >= this.index_A && intVal <= this.index_Z ) ||
 					( intVal >= this.index_0 && intVal <= this.index_9 ) ||
-					Convert.ToString(aValue) == "@";
+					Convert.ToString(aValue) == "@" || Convert.ToString(aValue) == "_";
 		}
 
 		/*
