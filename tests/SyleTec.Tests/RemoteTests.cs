@@ -1,9 +1,13 @@
 using System;
+using System.CodeDom.Compiler;
 using System.ComponentModel.Design;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Web;
+using System.Web.Hosting;
 using System.Windows.Forms;
+using Microsoft.CSharp;
 using Shop;
 using ShopApp;
 using SyleTec.Design.Controls;
@@ -61,6 +65,11 @@ namespace SyleTec.Tests
             Assert.True(new RemoteConnection { Url = web.Url }.TestConnection(ref error));
             Assert.False(new RemoteConnection().TestConnection(ref error));
             Assert.Equal("Webservice URL is not set.", error);
+            var moved = new RemoteConnection { Url = web.Url };
+            Assert.True(moved.TestConnection(ref error));
+            moved.Url = "http://127.0.0.1:1/ShopService.asmx";
+            moved.TimeOut = moved.TimeOut;
+            Assert.False(moved.TestConnection(ref error));
 
             using (var session = new DesignSession(web.Sql.ConnectionString))
             {
@@ -173,6 +182,14 @@ namespace SyleTec.Tests
             {
                 return ServerProvider.HandleRequest(aRequest);
             }
+
+            /// <summary>Lists the providers of the libraries in a folder, as the service does for its own folder.</summary>
+            public DataProviderDescriptionCollection ListProviders(string aApplicationDir)
+            {
+                AppDomain.CurrentDomain.SetData(".appPath", aApplicationDir);
+                HttpContext.Current = new HttpContext(new SimpleWorkerRequest("/", aApplicationDir, "ShopService.asmx", "", TextWriter.Null));
+                return (DataProviderDescriptionCollection)ObjectHelper.ByteArrayToObject(Handle(ObjectHelper.ObjectToByteArray(RemoteRequest.CreateProviderDescriptionsRequest())));
+            }
         }
 
         private ServerSide StartServerSide()
@@ -223,6 +240,29 @@ namespace SyleTec.Tests
             Assert.Throws<SyleTecException>(() => server.Handle(ObjectHelper.ObjectToByteArray(new RemoteRequest(RemoteRequestAction.None))));
             var unknown = new ProviderDescription("customerProvider", "CustomerData", "Nowhere.CustomerData", "Nowhere", "Nowhere, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null");
             Assert.Throws<FileNotFoundException>(() => server.Handle(ObjectHelper.ObjectToByteArray(RemoteRequest.CreateProviderDetailsRequest(unknown))));
+        }
+
+        [Fact]
+        public void ListingSkipsLibrariesWhoseDependenciesAreMissing()
+        {
+            string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string site = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(missing);
+            Directory.CreateDirectory(site);
+            var compiler = new CSharpCodeProvider();
+            compiler.CompileAssemblyFromSource(new CompilerParameters { OutputAssembly = Path.Combine(missing, "Dep.dll") },
+                "namespace Dep { public class Base { } }");
+            foreach (string source in new[] { "public class Derived : Dep.Base { }", "public class Holder { public Dep.Base Item; }" })
+            {
+                var options = new CompilerParameters { OutputAssembly = Path.Combine(site, Guid.NewGuid().ToString("N") + ".dll") };
+                options.ReferencedAssemblies.Add(Path.Combine(missing, "Dep.dll"));
+                Assert.Empty(compiler.CompileAssemblyFromSource(options, source).Errors);
+            }
+            File.Copy(typeof(CustomerData).Assembly.Location, Path.Combine(site, "Shop.dll"));
+
+            DataProviderDescriptionCollection providers = StartServerSide().ListProviders(site);
+
+            Assert.Equal("Shop.CustomerData", providers.Cast<ProviderDescription>().Single(d => d.ProviderName == "customerProvider").ClassFullName);
         }
 
         #endregion

@@ -36,7 +36,7 @@ namespace SyleTec
 			get { return url; }
 			set
 			{
-				dirty	= url != value;
+				dirty	= dirty || url != value;
 				url		= value;
 			}
 		}
@@ -50,7 +50,7 @@ namespace SyleTec
 			get { return timeOut; }
 			set
 			{
-				dirty		= timeOut != value;
+				dirty		= dirty || timeOut != value;
 				timeOut		= value;
 			}
 		}

@@ -120,6 +120,8 @@ namespace SyleTec
                     Assembly lAssembly = TryLoadAssembly(lFile);
                     if (lAssembly != null)
                     {
+                        try
+                        {
                             Type[] lTypes = lAssembly.GetTypes();
                             foreach (Type lType in lTypes)
                             {
@@ -128,6 +130,11 @@ namespace SyleTec
                                     if (lField.FieldType == typeof(DataProvider))
                                         lResultSet.Add(new ProviderDescription(lField.Name, lType.Name, lType.FullName, Path.GetFileNameWithoutExtension(lAssembly.ManifestModule.Name), lAssembly.FullName));
                             }
+                        }
+                        catch
+                        {
+                            // Skip a library whose types or their dependencies can not be loaded
+                        }
                     }
                 }
             }
