@@ -29,7 +29,7 @@ namespace SyleTec.Design.Controls {
         private const string BRACKET_ID2 = "9";
 
         private const int WM_SETREDRAW = 0x000B;
-        private const int EM_SETEVENTMASK = 0x0400 + 49;
+        private const int EM_SETEVENTMASK = 0x0400 + 69;
 
         private Color keywordColor = Color.Blue;
         private Color operatorColor = Color.Gray;
@@ -164,7 +164,7 @@ namespace SyleTec.Design.Controls {
             regExpCache[FUNCTION_ID] = CreateExpression(functionsText);
             regExpCache[OPERATOR_ID] = CreateExpression(operatorsText);
             regExpCache[COMMENT_ID] = CreateExpression(@"/\*.*?\*/");
-            regExpCache[COMMENT_ID2] = CreateExpression(@"--.*$");
+            regExpCache[COMMENT_ID2] = CreateExpression(@"(?m)--.*$");
             regExpCache[PARAM_ID] = CreateExpression(@"[^@]\B@\b[\w]*\b");
             regExpCache[STRING_ID] = CreateExpression(@"'[^'\r\n]*'");
             regExpCache[BRACKET_ID] = CreateExpression(@"\[[^]]*$");

@@ -306,6 +306,35 @@ namespace SyleTec.Tests
             Assert.DoesNotContain("GetCustomerCollection", session.Code);
         }
 
+        [Fact]
+        public void RewriterGivesEachSameSignatureItsOwnDummiesPastScenariosWithoutMethods()
+        {
+            session.Provider.ClassName = "Customer";
+            session.Provider.ParentNamespace = "Shop";
+            foreach (string parameter in new[] { null, "", "@A", "@A", "", "@A" })
+            {
+                var scenario = new Scenario { MultipleResultSet = false, CreateAccessMethods = parameter != null };
+                if (!string.IsNullOrEmpty(parameter))
+                    scenario.Parameters.Add(new System.Data.SqlClient.SqlParameter(parameter, SqlDbType.Int));
+                session.Provider.Scenarios.Add(scenario);
+            }
+            DesignerHelper.Get().RewriteOwnerFile(new RewriteInfo(session.Provider, RewriteOptions.Add));
+
+            string[] methods = session.Code.Split('\n').Where(l => l.Contains("public Shop.Customer GetCustomer(")).ToArray();
+            Assert.Equal(5, methods.Distinct().Count());
+        }
+
+        [Fact]
+        public void SqlTextBoxColoursTheCommentOfEveryLine()
+        {
+            using (var box = new TriangleSqlTextBox())
+            {
+                box.Text = "-- every customer\nSELECT Id FROM Customer";
+                box.Select(3, 5);
+                Assert.Equal(System.Drawing.Color.Teal.ToArgb(), box.SelectionColor.ToArgb());
+            }
+        }
+
         #endregion
     }
 }

@@ -85,6 +85,11 @@ namespace SyleTec.Tests
             Assert.Equal(typeof(int), customer.GetProperty("Id").PropertyType);
             Assert.False(customer.GetProperty("Id").CanWrite);
             Assert.True(customer.GetProperty("Name").CanWrite);
+
+            var empty = new ClassGenerator { OutputDirectory = dir, NameSpace = "Shop.Data" };
+            empty.Classes.Add(new ClassDefinition("Order") { ClassType = ClassType.DataClass, BaseType = typeof(MasterDataObject) });
+            empty.GenerateClass();
+            Assert.Contains("class Order : SyleTec.Runtime.Classes.MasterDataObject", File.ReadAllText(Path.Combine(dir, "Order.cs")));
         }
     }
 }

@@ -167,7 +167,6 @@ namespace SyleTec.Design
 						usedIndex++;
 					}
 					parameterCount = GetDummyParamCount(aScenarios, aScenarios[i], dummieCounts);
-					dummieCounts.Add(parameterCount);
 
 					if (Info.WriteType == RewriteType.DataProvider)
 						entry = CreateProviderEntry(aScenarios[i], Info.DataProvider,
@@ -183,6 +182,7 @@ namespace SyleTec.Design
 						usedIndex++;
 					}
 				}
+				dummieCounts.Add(parameterCount);
 			}
 			dummieCounts.Clear();
 			if (Lines[usedIndex].Trim() != "")

@@ -20,7 +20,7 @@ namespace SyleTec.Design
 	public class MasterClassGenerator
 	{
 		
-		private MasterClassDefinitionCollection classes;
+		private MasterClassDefinitionCollection classes = new MasterClassDefinitionCollection();
 		private string outputDirectory = "";
 		private string nameSpace = "";
 		private StringCollection imports = new StringCollection();
