@@ -39,7 +39,7 @@ namespace SyleTec
 		private ScenarioCollection scenarios;
 		private string tableToUpdateName = "";
 		private SqlParamCollection parameters;
-		private EventHandler<GetTableToUpdateEventArgs> e;
+		private EventHandler<GetTableToUpdateEventArgs> onGetTableName;
 		private SqlParamCollection updateParameters;
 		private SqlParamCollection keyParameters;
 		private SqlCommand sqlCommand;
@@ -350,9 +350,9 @@ namespace SyleTec
 		public event EventHandler<GetTableToUpdateEventArgs> OnGetTableName
 		{
 			[MethodImpl( MethodImplOptions.Synchronized )]
-			add { e += value; }
+			add { onGetTableName += value; }
 			[MethodImpl( MethodImplOptions.Synchronized )]
-			remove { e -= value; }
+			remove { onGetTableName -= value; }
 		}
 
 		private IMasterObjectInternal CreateNewObject( ObjectState aState )
@@ -400,8 +400,8 @@ namespace SyleTec
 		private string GetTableName()
 		{
 			GetTableToUpdateEventArgs args = new GetTableToUpdateEventArgs( tableToUpdateName );
-			if( e != null )
-				e( this, args );
+			if( onGetTableName != null )
+				onGetTableName( this, args );
 			return args.TableName;
 		}
 
@@ -556,7 +556,7 @@ namespace SyleTec
 			obj.BeginUpdate();
 			foreach( MasterMemberInfo info in obj.GetInfo().Members )
 			{
-				DataProviderHelper.InitialzeValue( obj, info.FieldName, aReader[info.FieldName], false );		
+				DataProviderHelper.InitializeValue( obj, info.FieldName, aReader[info.FieldName], false );		
 				DataProviderHelper.InitializeOldValue( obj, info.FieldName, aReader[info.FieldName] );			
 			}
 			obj.EndUpdate();

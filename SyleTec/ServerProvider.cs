@@ -73,12 +73,12 @@ namespace SyleTec
 
         private static byte[] GetDataObjectCollection(RemoteRequest aRequest)
         {
-            return ObjectHelper.ObjectToByteArray(DataProviderHelper.GetCollectionMembersForRemoteRequest(GetProvider(aRequest.Provider).GetCollection((Object[])aRequest.Parameters, aRequest.ScenarioId.ToString()), false, true));
+            return ObjectHelper.ObjectToByteArray(DataProviderHelper.GetCollectionMembersForRemoteRequest(GetProvider(aRequest.Provider).GetCollection(aRequest.Parameters, aRequest.ScenarioId.ToString()), false, true));
         }
 
         private static byte[] GetDataObject(RemoteRequest aRequest)
         {
-            IMasterObjectInternal lObject = GetProvider(aRequest.Provider).GetObject((Object[])aRequest.Parameters, aRequest.ScenarioId.ToString());
+            IMasterObjectInternal lObject = GetProvider(aRequest.Provider).GetObject(aRequest.Parameters, aRequest.ScenarioId.ToString());
             if (lObject == null) return null; else return ObjectHelper.ObjectToByteArray(DataProviderHelper.GetObjectMembersForRemoteRequest(lObject, true));
         }
 

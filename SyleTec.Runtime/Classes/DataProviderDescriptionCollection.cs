@@ -30,7 +30,7 @@ namespace SyleTec.Runtime.Classes
 
 			foreach (ProviderDescription desc in this)
 			{
-				if (!(string.Compare(desc.AssemblyName,aAssemblyName) != 0))
+				if (string.Compare(desc.AssemblyName,aAssemblyName) == 0)
 				{
 					if (result.IndexOf(desc.ClassName) < 0)
 						result.Add(desc.ClassName);

@@ -25,6 +25,6 @@ namespace SyleTec.Runtime.Classes
 		public const bool LogEnabled = true;
 
 		public const int WM_NOTIFY = 0x4E;
-		public const int TCN_SELCHANGING = ((0 - 500) - 52);
+		public const int TCN_SELCHANGING = -552;
 	}
 }

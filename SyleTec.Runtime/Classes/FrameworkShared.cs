@@ -11,7 +11,7 @@ namespace SyleTec.Runtime.Classes
 	{
 		public static string CreateSettingsFileName(string aProjectFullName)
 		{
-			return System.IO.Path.Combine(aProjectFullName, "optimal.designer.config");
+			return System.IO.Path.Combine(aProjectFullName, FrameworkConstants.ProjectConfigFileName);
 		}
 	}
 }

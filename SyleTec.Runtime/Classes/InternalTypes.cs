@@ -68,7 +68,7 @@ namespace SyleTec.Runtime.Classes
 	}
 	#endregion
 	
-	#region RemotActionType
+	#region RemoteRequestAction
 	
 	[Serializable]
 	public enum RemoteRequestAction
@@ -84,7 +84,7 @@ namespace SyleTec.Runtime.Classes
 	}
 	#endregion
 
-	#region IRemotConnection
+	#region IRemoteConnection
 	public interface IRemoteConnection
 	{
 		bool TestConnection(ref string aErrorMessage);
@@ -93,14 +93,14 @@ namespace SyleTec.Runtime.Classes
 	}
 	#endregion
 
-	#region IRemotConnectionInternal
+	#region IRemoteConnectionInternal
 	public interface IRemoteConnectionInternal
 	{
         SyleTec.Runtime.Components.IDataProviderWSProxy Proxy { get; }
 	}
 	#endregion
 
-	#region RemoteRequestServerInfo
+	#region IRequestServerInfo
 	public interface IRequestServerInfo
 	{
 		string ApplicationDir { get; }

@@ -27,7 +27,6 @@ namespace SyleTec.Runtime.Classes
 		{
 		}
 
-    #region Initial Implementation
 		public MasterMemberInfo(MasterDataObject aOwner, bool aIsKey, bool aIgnoreUpdate, string aFieldName, bool aIsReadOnly, bool aAutoSyncKey)
 		{
       this.isKey = aIsKey;
@@ -37,7 +36,6 @@ namespace SyleTec.Runtime.Classes
 			this.fieldName = aFieldName;
 			this.isReadOnly = aIsReadOnly;
 		}
-    #endregion
     #endregion
 
     #region Value Methods
@@ -212,13 +210,13 @@ namespace SyleTec.Runtime.Classes
   [Serializable]
   public class DecimalMemberInfo : MasterMemberInfo
   {
-    #region Initial Default Constructor implementation
+    #region Default Constructor
     public DecimalMemberInfo()
     {
       this.nativeDataType = typeof(decimal);
     }
     #endregion
-    #region Initial Constructor implementation
+    #region Constructor
     public DecimalMemberInfo(MasterDataObject aOwner, bool aIsKey, bool aIgnoreUpdate, string aFieldName, bool aIsReadOnly, bool aAutoSyncKey) : base(aOwner, aIsKey, aIgnoreUpdate, aFieldName, aIsReadOnly, aAutoSyncKey)
     {
       this.nativeDataType = typeof(decimal);

@@ -28,7 +28,7 @@ namespace SyleTec.Runtime.Classes
 		{
 			get 
 			{
-				lastProjectId = settingsReader.GetString("LastProjectId");
+				lastProjectId = settingsReader.GetString(FrameworkConstants.SettingsKeyLastProjectId);
 				return lastProjectId;
 			}
 			set 
@@ -36,7 +36,7 @@ namespace SyleTec.Runtime.Classes
 				if (lastProjectId != value)
 				{
 					lastProjectId = value;
-					settingsReader.SetValue("LastProjectId", value);
+					settingsReader.SetValue(FrameworkConstants.SettingsKeyLastProjectId, value);
 				}
 			}
 		}
@@ -48,7 +48,7 @@ namespace SyleTec.Runtime.Classes
 		{
 			get 
 			{
-				lastFolderName = settingsReader.GetString("LastFolder");
+				lastFolderName = settingsReader.GetString(FrameworkConstants.SettingsKeyLastFolder);
 				return lastFolderName;
 			}
 			set 
@@ -56,7 +56,7 @@ namespace SyleTec.Runtime.Classes
 				if (lastFolderName != value)
 				{
 					lastFolderName = value;
-					settingsReader.SetValue("LastFolder", value);
+					settingsReader.SetValue(FrameworkConstants.SettingsKeyLastFolder, value);
 				}
 			}
 		}

@@ -95,10 +95,10 @@ namespace SyleTec.Runtime.Components
     {
       try
       {
-        LogHelper.WriteLog("ProviderDesc Class: " + Convert.ToString(aProvider.ClassName));
-        LogHelper.WriteLog("ProviderDesc Assembly: " + Convert.ToString(aProvider.AssemblyName));
-        LogHelper.WriteLog("ProviderDesc Assembly2: " + Convert.ToString(aProvider.AssemblyFullName));
-        LogHelper.WriteLog("ProviderDesc Provider: " + Convert.ToString(aProvider.ProviderName));
+        LogHelper.WriteLog("ProviderDesc Class: " + aProvider.ClassName);
+        LogHelper.WriteLog("ProviderDesc Assembly: " + aProvider.AssemblyName);
+        LogHelper.WriteLog("ProviderDesc Assembly2: " + aProvider.AssemblyFullName);
+        LogHelper.WriteLog("ProviderDesc Provider: " + aProvider.ProviderName);
         byte[] request = ObjectHelper.ObjectToByteArray(RemoteRequest.CreateProviderDetailsRequest(aProvider));
         return (ProviderDetails)ObjectHelper.ByteArrayToObject(base.RemoteAction(request));
       }

@@ -164,19 +164,12 @@ namespace SyleTec.Runtime.Database
 				throw new ArgumentNullException("aParams2");
 
 			SqlParamCollection c = new SqlParamCollection();
-			SqlParameter p;
 
 			foreach (SqlParameter item in aParams1)
-			{
-				p = item;
-				c.Add(p);
-			}
+				c.Add(item);
 
 			foreach (SqlParameter item in aParams2)
-			{
-				p = item;
-				c.Add(p);
-			}
+				c.Add(item);
 
 			return c;
 		}
@@ -225,41 +218,29 @@ namespace SyleTec.Runtime.Database
 			if (aNew.Count != aOld.Count)
 				return true;
 			else
-				using (List<SqlParameter>.Enumerator enumerator = aNew.GetEnumerator())
+			{
+				foreach (SqlParameter p in aNew)
 				{
-					while (enumerator.MoveNext())
-					{
-						SqlParameter p = enumerator.Current;
-						if (aOld.IndexOf(p.ParameterName) == -1)
-							return true;
-					}
-					return false;
+					if (aOld.IndexOf(p.ParameterName) == -1)
+						return true;
 				}
+				return false;
+			}
 		}
 
 		public static void MergeParameters(SqlParamCollection aNew, SqlParamCollection aOldAndTarget)
 		{
-			using (List<SqlParameter>.Enumerator enumerator = aOldAndTarget.GetEnumerator())
+			foreach (SqlParameter p in aOldAndTarget)
 			{
-				while (enumerator.MoveNext())
-				{
-					SqlParameter p = enumerator.Current;
-					int index = aNew.IndexOf(p.ParameterName);
-					if (index > -1)
-						aNew[index] = p;
-				}
+				int index = aNew.IndexOf(p.ParameterName);
+				if (index > -1)
+					aNew[index] = p;
 			}
 
 			aOldAndTarget.Clear();
 
-			using(List<SqlParameter>.Enumerator enumerator = aNew.GetEnumerator())
-			{
-				while(enumerator.MoveNext())
-				{
-					SqlParameter p = enumerator.Current;
-					aOldAndTarget.Add(p);
-				}
-			}
+			foreach (SqlParameter p in aNew)
+				aOldAndTarget.Add(p);
 		}
 
 
@@ -458,19 +439,19 @@ namespace SyleTec.Runtime.Database
 
 			inDeclareStatement = InDeclareStatement(aStartIndex, aSql);
 			localVar = string.IsNullOrEmpty(param) || string.Compare(param, "@") == 0;
-			ignoredParam = this.ignoreList.IndexOf( param.ToString() ) > -1;
+			ignoredParam = this.ignoreList.IndexOf( param ) > -1;
 			
 			//return null if parameter character detected is part of a sql declaration statement.
 			if (inDeclareStatement && !localVar)
 			{
 				if( !ignoredParam )
-					this.ignoreList.Add( param.ToString() );
+					this.ignoreList.Add( param );
 				return null;
 			}
 			else if( !localVar && !inDeclareStatement && !ignoredParam )
 			{
-				this.ignoreList.Add( param.ToString() );
-				return new QueryParameter( param.ToString() );
+				this.ignoreList.Add( param );
+				return new QueryParameter( param );
 			}
 			else
 				return null;

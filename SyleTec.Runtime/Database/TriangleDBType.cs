@@ -89,7 +89,7 @@ namespace SyleTec.Runtime.Database
     internal static Guid RealId = new Guid("F93C360E-8A75-4d12-AD4C-A1D95E786459");
     internal static Guid SmalldatetimeId = new Guid("049CC1BE-026D-4c5b-AF35-99F05FF9DF31");
     internal static Guid SmallintId = new Guid("2228B55D-F000-425c-9354-D1C506E4AA6C");
-    internal static Guid Smallmoney = new Guid("189F699C-F816-49ac-9E0E-2038AA1CA286");
+    internal static Guid SmallmoneyId = new Guid("189F699C-F816-49ac-9E0E-2038AA1CA286");
     internal static Guid TimestampId = new Guid("C2B95A52-5A67-4d72-83D6-D28124BD0673");
     internal static Guid TinyIntId = new Guid("430C3C33-2F0C-49ff-B041-DB727D5261F4");
     internal static Guid VarbinaryId = new Guid("E430880A-55F8-4542-8952-BCB9A4F89183");
@@ -126,7 +126,7 @@ namespace SyleTec.Runtime.Database
       this.Add(new TriangleDBType(SqlDbType.Text, "text", DBTypeConstants.TextId,  16, typeof(string), false, typeof(StringMemberInfo)));
       this.Add(new TriangleDBType(SqlDbType.DateTime, "datetime", DBTypeConstants.DatetimeId,  4, typeof(DateTime), true, typeof(DateTimeMemberInfo)));
       this.Add(new TriangleDBType(SqlDbType.SmallDateTime, "smalldatetime", DBTypeConstants.SmalldatetimeId,  4, typeof(DateTime), false, typeof(DateTimeMemberInfo)));
-      this.Add(new TriangleDBType(SqlDbType.SmallMoney, "smallmoney", DBTypeConstants.Smallmoney,  4, typeof(decimal), false, typeof(DecimalMemberInfo)));
+      this.Add(new TriangleDBType(SqlDbType.SmallMoney, "smallmoney", DBTypeConstants.SmallmoneyId,  4, typeof(decimal), false, typeof(DecimalMemberInfo)));
       this.Add(new TriangleDBType(SqlDbType.Timestamp, "timestamp", DBTypeConstants.TimestampId,  16, typeof(byte[]),  false, typeof(ByteArrayMemberInfo)));
       this.Add(new TriangleDBType(SqlDbType.TinyInt, "tinyint", DBTypeConstants.TinyIntId,  4, typeof(byte), true, typeof(ByteMemberInfo)));
       this.Add(new TriangleDBType(SqlDbType.VarBinary, "varbinary", DBTypeConstants.VarbinaryId,  4, typeof(byte[]), true, typeof(ByteArrayMemberInfo)));

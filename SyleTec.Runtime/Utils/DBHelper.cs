@@ -41,7 +41,7 @@ namespace SyleTec.Runtime.Utils
 
 		public static DataSet ExecuteCmdDataSet(string aSql, SqlConnection aConnection, SqlParamCollection aParams)
 		{
-			SqlDataAdapter lcmd;
+			SqlDataAdapter lAdapter;
 			SqlParameter lParam;
 			DataSet result;
 
@@ -51,21 +51,21 @@ namespace SyleTec.Runtime.Utils
 			aConnection.Open();
 			try
 			{
-				lcmd = new SqlDataAdapter(aSql, aConnection);
-				lcmd.SelectCommand.CommandType = CommandType.Text;
+				lAdapter = new SqlDataAdapter(aSql, aConnection);
+				lAdapter.SelectCommand.CommandType = CommandType.Text;
 				if (aParams != null)
 				{
-					lcmd.SelectCommand.Parameters.Clear();
+					lAdapter.SelectCommand.Parameters.Clear();
 					foreach (SqlParameter lSQLParam in aParams)
 					{
 						lParam = new SqlParameter(lSQLParam.ParameterName, lSQLParam.SqlDbType);
 						lParam.Value = lSQLParam.Value;
-						lcmd.SelectCommand.Parameters.Add(lParam);
+						lAdapter.SelectCommand.Parameters.Add(lParam);
 					}
 				}
 
 				result = new DataSet();
-				lcmd.Fill(result);
+				lAdapter.Fill(result);
 
 				return result;
 			}

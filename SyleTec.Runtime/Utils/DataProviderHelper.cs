@@ -132,10 +132,10 @@ namespace SyleTec.Runtime.Utils
         {
 
             IMasterObjectInternal target;
-            foreach (RemoteMemberInfoPackage memberColection in aCollection)
+            foreach (RemoteMemberInfoPackage memberCollection in aCollection)
             {
-                target = (IMasterObjectInternal)(aTargetCollection[memberColection.ClientId - 1] as MasterDataObject);
-                AssignMemberValues(memberColection, target);
+                target = aTargetCollection[memberCollection.ClientId - 1] as MasterDataObject;
+                AssignMemberValues(memberCollection, target);
             }
         }
 
@@ -143,7 +143,7 @@ namespace SyleTec.Runtime.Utils
         {
             foreach (RemoteMemberInfo memberInfo in aMembers.Members)
             {
-                InitialzeValue(aTargetObject, Convert.ToString(memberInfo.PropertyName), memberInfo.Value, memberInfo.OldValue);
+                InitializeValue(aTargetObject, memberInfo.PropertyName, memberInfo.Value, memberInfo.OldValue);
             }
 
             if (aMembers.State != ObjectState.None)
@@ -162,7 +162,7 @@ namespace SyleTec.Runtime.Utils
 
 
 
-        public static void InitialzeValue(IMasterObjectInternal aDataObject, string aPropertyName, object aValue, object aOldValue)
+        public static void InitializeValue(IMasterObjectInternal aDataObject, string aPropertyName, object aValue, object aOldValue)
         {
             IMemberInfoInternal member = GetMemberInfo(aDataObject, aPropertyName);
             member.InjectValue(aValue);

@@ -10,9 +10,9 @@ namespace SyleTec.Runtime.Utils
 
 		public static bool IsValidDirectoryName(string aDirectoryName)
 		{
-			string sb = GetInvalidDirNameChars();
+			string invalidChars = GetInvalidDirNameChars();
 			for (int i = 0; i < aDirectoryName.Length; i++)
-				if (sb.IndexOf(aDirectoryName[i]) > -1)
+				if (invalidChars.IndexOf(aDirectoryName[i]) > -1)
 					return false;
 
 			return true;
