@@ -227,7 +227,7 @@ namespace SyleTec.Design
 				stop = true;
 				for (int i = 0; i < aScenarios.Count; i++)
 				{
-					if ((object)aScenarios[i] == (object)aScenario)
+					if (aScenarios[i] == aScenario)
 						break;
 					copy = CreateTempSqlParamCollection(aScenarios[i].Parameters, aDummieCountList, i);
 					if ((aScenarios[i].CreateAccessMethods && aScenarios[i].MultipleResultSet == aScenario.MultipleResultSet) && copy.DefenitionEqual(equalCheckCollection))

@@ -32,17 +32,17 @@ namespace SyleTec.Design {
                 Lines.Insert(aStartIndex, "");
 
             int lStartIndex = aStartIndex + 1;
-            StringCollection lSc = new StringCollection();
-            lSc.Add(String.Format("{0}[{1}]", Indent, typeof(WebMethodAttribute).FullName));
-            lSc.Add(String.Format("{0}public byte[] RemoteAction(byte[] aRemoteRequest)", Indent));
-            lSc.Add(String.Format("{0}{{", Indent));
-            lSc.Add(String.Format("{0}{1}return {2}.HandleRequest(aRemoteRequest);", Indent, SingleIndent, "SyleTec.ServerProvider"));
-            lSc.Add(String.Format("{0}}}", Indent));
+            StringCollection lWebMethod = new StringCollection();
+            lWebMethod.Add(String.Format("{0}[{1}]", Indent, typeof(WebMethodAttribute).FullName));
+            lWebMethod.Add(String.Format("{0}public byte[] RemoteAction(byte[] aRemoteRequest)", Indent));
+            lWebMethod.Add(String.Format("{0}{{", Indent));
+            lWebMethod.Add(String.Format("{0}{1}return {2}.HandleRequest(aRemoteRequest);", Indent, SingleIndent, "SyleTec.ServerProvider"));
+            lWebMethod.Add(String.Format("{0}}}", Indent));
 
-            Lines.InsertRange(lStartIndex, lSc);
+            Lines.InsertRange(lStartIndex, lWebMethod);
 
-            if (Lines[lStartIndex + lSc.Count].Trim() != "")
-                Lines.Insert(lStartIndex + lSc.Count, "");
+            if (Lines[lStartIndex + lWebMethod.Count].Trim() != "")
+                Lines.Insert(lStartIndex + lWebMethod.Count, "");
             
             LogHelper.WriteLog("After Write WebMethod");
         }

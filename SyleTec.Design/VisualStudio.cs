@@ -237,7 +237,7 @@ namespace SyleTec.Design
 			LogHelper.WriteLog("Get folders for: " + project.Name);
 			for (int counter = 1; counter <= project.ProjectItems.Count; counter++)
 			{
-				if (project.ProjectItems.Item(counter).Kind == "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}") //see constant list in guidlist.txt (All folders)
+				if (project.ProjectItems.Item(counter).Kind == Constants.vsProjectItemKindPhysicalFolder)
 				{
 					if (!aIncludeSystemFolders && (string.Compare(project.ProjectItems.Item(counter).Name, "Properties", true)==0 || string.Compare(project.ProjectItems.Item(counter).Name, "Web References", true)==0))
 						continue;
@@ -303,8 +303,7 @@ namespace SyleTec.Design
 				items = GetProjectFolder(aProjectId, aFolderName).ProjectItems;
 			foreach (ProjectItem pi in items)
 			{
-				//GUID: {6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C} is defined in guidlist.txt as "Files"
-				if (pi.Kind == "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}" && pi.Name!=null && string.Compare(pi.Name, aFileName)==0)
+				if (pi.Kind == Constants.vsProjectItemKindPhysicalFile && pi.Name!=null && string.Compare(pi.Name, aFileName)==0)
 					return true;
 			}
 			return false;
@@ -376,8 +375,7 @@ namespace SyleTec.Design
 
 			foreach (ProjectItem pi in items)
 			{
-				//GUID: {6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C} is defined in guidlist.txt as "Files"
-				if (pi.Kind == "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}" && string.Compare(pi.Name, aFileName)==0)
+				if (pi.Kind == Constants.vsProjectItemKindPhysicalFile && string.Compare(pi.Name, aFileName)==0)
 				{
 					pi.Delete();
 					return true;
@@ -473,16 +471,14 @@ namespace SyleTec.Design
 						LogHelper.WriteLog("Document type: " + doc.Type);
 						LogHelper.WriteLog("Old text: " + aOldText);
 						LogHelper.WriteLog("New text: " + aNewText);
-						if (!doc.ReplaceText(aOldText, aNewText, 768))
+						if (!doc.ReplaceText(aOldText, aNewText, (int)(vsFindOptions.vsFindOptionsFromStart | vsFindOptions.vsFindOptionsMatchInHiddenText)))
 							LogHelper.WriteLog("Rewrite geeft false");
 						return; //break out if all went ok
 					}
 					catch (Exception e)
 					{
 						LogHelper.WriteLog(e.Message);
-						DTE2 vs;
-						vs = VisualStudioInstance;
-						vs = VisualStudioInstance;
+						DTE2 vs = VisualStudioInstance;
 						//Open doc
 						vs.ItemOperations.OpenFile(doc.FullName, Constants.vsViewKindCode);
 						vs.ItemOperations.OpenFile(doc.FullName, Constants.vsViewKindDesigner);
@@ -546,7 +542,7 @@ namespace SyleTec.Design
 			for (int counter = 1; counter <= project.ProjectItems.Count; counter++)
 			{
 				ProjectItem pi = project.ProjectItems.Item(counter);
-				if (pi.Kind == "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}" && string.Compare(pi.Name, aFolderName)==0) //see constant list in guidlist.txt (All folders)
+				if (pi.Kind == Constants.vsProjectItemKindPhysicalFolder && string.Compare(pi.Name, aFolderName)==0)
 				{
 					return pi;
 				}

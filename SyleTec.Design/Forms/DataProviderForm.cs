@@ -434,9 +434,9 @@ namespace SyleTec.Design.Forms
         /// <summary>
         /// Voer de queries uit verbonden aan het scenario.
         /// </summary>
-        private bool RunQuery(Scenario scenario)
+        private bool RunQuery(Scenario aScenario)
         {
-            return RunQuery(scenario, true);
+            return RunQuery(aScenario, true);
         }
 
         /// <summary>
@@ -456,7 +456,7 @@ namespace SyleTec.Design.Forms
 
                     String query = GetScenarioSQL(aScenario);
 
-                    ResultDataSet = DBHelper.ExecuteCmdDataSet(GetScenarioSQL(aScenario), GetSQLConnection(), SqlHelper.CombineParameters(provider.Parameters, aScenario.Parameters));
+                    ResultDataSet = DBHelper.ExecuteCmdDataSet(query, GetSQLConnection(), SqlHelper.CombineParameters(provider.Parameters, aScenario.Parameters));
                     LogHelper.WriteLog("Execute DBCommand");
 
                     if (aDisplayResult)
@@ -626,7 +626,7 @@ namespace SyleTec.Design.Forms
 
         private static string CreateScenarioName(int aIndex)
         {
-            return String.Format("Scenario {0} ", Convert.ToInt32(aIndex + 1).ToString());
+            return String.Format("Scenario {0} ", (aIndex + 1).ToString());
         }
 
         private string GetScenarioSQL(Scenario aScenario)
