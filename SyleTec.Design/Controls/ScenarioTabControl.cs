@@ -28,7 +28,7 @@ namespace SyleTec.Design.Controls {
         }
 
         public void AddScenario(Scenario aScenario) {        
-            string lCaption = CreateTabCaption((TabCount + 1));
+            string lCaption = CreateTabCaption(TabCount + 1);
 
             ScenarioTabPage lScenarioPage = new ScenarioTabPage(aScenario, lCaption);
             lScenarioPage.OnChange += OnChangeHandler;
@@ -56,7 +56,7 @@ namespace SyleTec.Design.Controls {
         #region Private Methods
 
         private string CreateTabCaption(int aIndex) {
-            string lCaption = String.Format("Scenario {0} ", Convert.ToInt32(aIndex + 1).ToString());
+            string lCaption = String.Format("Scenario {0} ", (aIndex + 1).ToString());
             CreateTabCaptionEventArgs args = new CreateTabCaptionEventArgs(lCaption, aIndex);
             if (createTabCaptionHandler != null)
                 createTabCaptionHandler(this, args);
@@ -104,11 +104,9 @@ namespace SyleTec.Design.Controls {
         }
 
         private void OnDeleteHandler(object sender, DeleteScenarioEventArgs e) {
-            TabPage lTabPage;    
             foreach (TabPage page in TabPages) {
-                lTabPage = page as TabPage;
-                if ((lTabPage as ScenarioTabPage).Scenario.Id == e.ScenarioId) {
-                    TabPages.Remove(lTabPage);
+                if ((page as ScenarioTabPage).Scenario.Id == e.ScenarioId) {
+                    TabPages.Remove(page);
                     break;
                 }
             }

@@ -23,8 +23,7 @@ namespace SyleTec.Design.Forms
         {
             get
             {
-                DesignerWSProxy result = new DesignerWSProxy(provider.Connection);
-                return result;
+                return new DesignerWSProxy(provider.Connection);
             }
         }
 

@@ -154,9 +154,9 @@ namespace SyleTec.Design.Forms
         /// </summary>
         private void InitializeDBTypeColumn()
         {
-            foreach (TriangleDBType types in TriangleDBTypeCollection.Collection)
+            foreach (TriangleDBType type in TriangleDBTypeCollection.Collection)
             {
-                DataTypeColumn.Items.Add(types);
+                DataTypeColumn.Items.Add(type);
             }
         }
 
@@ -196,8 +196,8 @@ namespace SyleTec.Design.Forms
             if (this.ValidateTable())
             {
                 StringCollection sqlTextCollection = this.CreateSQL();
-                ViewSqlForm mainDesignControl = new ViewSqlForm(sqlTextCollection);
-                mainDesignControl.ShowDialog();
+                ViewSqlForm viewSqlForm = new ViewSqlForm(sqlTextCollection);
+                viewSqlForm.ShowDialog();
             }
         }
 
