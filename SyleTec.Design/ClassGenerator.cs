@@ -152,7 +152,7 @@ namespace SyleTec.Design
             }
         }
 
-        protected override CodeConstructor CreateContructor(MasterClassDefinition aClass)
+        protected override CodeConstructor CreateConstructor(MasterClassDefinition aClass)
         {
             LogHelper.WriteLog(string.Format("Create Constructor: {0}", aClass.ClassName));
             CodeConstructor lResult;
@@ -161,7 +161,7 @@ namespace SyleTec.Design
             switch (lClass.ClassType)
             {
                 case ClassType.DataClass:
-                    lResult = base.CreateContructor(aClass);
+                    lResult = base.CreateConstructor(aClass);
                     lResult.Statements.Add(CreateInfoObjectStatement(lClass));
                     break;
                 case ClassType.DataInfoClass:
@@ -181,7 +181,7 @@ namespace SyleTec.Design
                     break;
                 case ClassType.DataCollectionClass:
 
-                    lResult = base.CreateContructor(aClass);
+                    lResult = base.CreateConstructor(aClass);
                     lResult.Statements.Add(new CodeAssignStatement(
                        new CodeVariableReferenceExpression("TargetType"), new CodeTypeOfExpression(lClass.CollectionItemType)));
 

@@ -22,10 +22,10 @@ namespace SyleTec.Design
     /// <summary>
     /// With every call of this method, also the InitializeDesignerDeleteEvent from the inherited class should also be called.
     /// </summary>
-    protected override void InitialzeVerbs()
+    protected override void InitializeVerbs()
     {
       VerbCollection.Add(new DesignerVerb("Update Provider",new EventHandler(OnUpdateProviderHandler)));
-      base.InitialzeVerbs();
+      base.InitializeVerbs();
     }
 
     protected override void DisplayDesigner()

@@ -192,7 +192,7 @@ namespace SyleTec.Design
 				myClass.BaseTypes.Add(new CodeTypeReference(aClass.BaseType));
 			if (!string.IsNullOrEmpty(aClass.ClassComment) && string.Compare(aClass.ClassComment.Trim(),"") != 0)
 				myClass.Comments.Add(new CodeCommentStatement(aClass.ClassComment));
-			myClass.Members.Add(CreateContructor(aClass));
+			myClass.Members.Add(CreateConstructor(aClass));
 			CreatePrivateFields(myClass, aClass.Properties, aClass);
 			CreateProperties(myClass, aClass.Properties, aClass);
 			CreateMethods(myClass, aClass);
@@ -260,7 +260,7 @@ namespace SyleTec.Design
 		/// </summary>
 		/// <param name="aClass"></param>
 		/// <returns></returns>
-		protected virtual CodeConstructor CreateContructor(MasterClassDefinition aClass)
+		protected virtual CodeConstructor CreateConstructor(MasterClassDefinition aClass)
 		{	
 			CodeConstructor constructor = new CodeConstructor();
 			constructor.StartDirectives.Add(new CodeRegionDirective(CodeRegionMode.Start, "Constructor"));

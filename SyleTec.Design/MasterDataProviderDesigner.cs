@@ -44,7 +44,7 @@ namespace SyleTec.Design
 
         protected virtual void SaveProviderDefaults() { }
 
-        protected override void InitialzeVerbs()
+        protected override void InitializeVerbs()
         {
             VerbCollection.Add(new DesignerVerb("Configure Provider", new EventHandler(OpenDesignerEventHandler)));
         }

@@ -20,7 +20,7 @@ namespace SyleTec.Design
         public MasterDesigner()
         {
             verbCollection = new DesignerVerbCollection();
-            InitialzeVerbs();
+            InitializeVerbs();
             verbCollection.Add(new DesignerVerb("About SyleTec", new EventHandler(OnAboutHandler)));
         }
 
@@ -42,7 +42,7 @@ namespace SyleTec.Design
             }
         }
 
-        protected virtual void InitialzeVerbs() { }
+        protected virtual void InitializeVerbs() { }
 
         protected DesignerVerbCollection VerbCollection
         {

@@ -230,7 +230,7 @@ namespace SyleTec.Design
 					if (aScenarios[i] == aScenario)
 						break;
 					copy = CreateTempSqlParamCollection(aScenarios[i].Parameters, aDummieCountList, i);
-					if ((aScenarios[i].CreateAccessMethods && aScenarios[i].MultipleResultSet == aScenario.MultipleResultSet) && copy.DefenitionEqual(equalCheckCollection))
+					if ((aScenarios[i].CreateAccessMethods && aScenarios[i].MultipleResultSet == aScenario.MultipleResultSet) && copy.DefinitionEqual(equalCheckCollection))
 					{
 						AddDummieToParameters(equalCheckCollection);
 						difference++;

@@ -4,8 +4,8 @@ using SyleTec.Runtime.Classes;
 
 namespace SyleTec.Design {
     public class RemoteConnectionDesigner : MasterDesigner {
-        protected override void InitialzeVerbs() {
-            base.InitialzeVerbs();
+        protected override void InitializeVerbs() {
+            base.InitializeVerbs();
             Verbs.Add(new DesignerVerb("Test connection", new EventHandler(OnTestConnectionHandler)));
         }
         private void OnTestConnectionHandler(object sender, EventArgs e){

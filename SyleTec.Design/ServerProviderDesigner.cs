@@ -15,7 +15,7 @@ namespace SyleTec.Design
     {
     }
 
-    protected override void InitialzeVerbs()
+    protected override void InitializeVerbs()
     {
     }
 

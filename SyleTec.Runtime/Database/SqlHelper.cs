@@ -78,17 +78,17 @@ namespace SyleTec.Runtime.Database
 				if (i == 0)
 					sb.Append(String.Format("([{0}] = {1})",
 						aParameters[i].ParameterName.Substring(1),
-						CreateParamtersName(aParameters[i], aExisting)));
+						CreateParametersName(aParameters[i], aExisting)));
 				else
 					sb.Append(String.Format(" AND ([{0}] = {1})",
 						aParameters[i].ParameterName.Substring(1),
-						CreateParamtersName(aParameters[i], aExisting)));
+						CreateParametersName(aParameters[i], aExisting)));
 			}
 
 			return sb.ToString();
 		}
 
-		public static string CreateParamtersName(DbParameter aParameter, SqlParamCollection aExisting)
+		public static string CreateParametersName(DbParameter aParameter, SqlParamCollection aExisting)
 		{
 			int index;
 			string pn;
@@ -359,7 +359,7 @@ namespace SyleTec.Runtime.Database
 			return result.ToString();
 		}
 
-		private static int GetStartIndexOfPerviousToken(string aSql, int aStartIndex)
+		private static int GetStartIndexOfPreviousToken(string aSql, int aStartIndex)
 		{
 			bool firstLoop = true;
 
@@ -393,7 +393,7 @@ namespace SyleTec.Runtime.Database
 			
 			if (inDeclareStatement)
 			{
-				int tokenIndex = GetStartIndexOfPerviousToken(aSql, aStartIndex);
+				int tokenIndex = GetStartIndexOfPreviousToken(aSql, aStartIndex);
 
 				inDeclareStatement = tokenIndex > -1;
 

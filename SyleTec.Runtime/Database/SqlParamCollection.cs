@@ -68,7 +68,7 @@ namespace SyleTec.Runtime.Database
     /// </summary>
     /// <param name="aCompare">Collection to compare with</param>
     /// <returns>True if count and parameter types match</returns>
-    public bool DefenitionEqual(SqlParamCollection aCompare)
+    public bool DefinitionEqual(SqlParamCollection aCompare)
     {
       // Count
       if(aCompare.Count != this.Count)
