@@ -10,9 +10,9 @@ namespace SyleTec.Runtime.Classes
 	{
 		private readonly string id;
 
-		public ProviderAttribute(string providerId)
+		public ProviderAttribute(string aProviderId)
 		{
-			id = providerId;
+			id = aProviderId;
 		}
 
 		public string ProviderId
