@@ -124,9 +124,9 @@ namespace SyleTec.Design {
 		protected string Indent {
 			get {
 				if (ownerHasNameSpace)
-					return "        ";
+					return FrameworkConstants.VSTab + FrameworkConstants.VSTab;
 				else
-					return "    ";
+					return FrameworkConstants.VSTab;
 
 			}
 		}
