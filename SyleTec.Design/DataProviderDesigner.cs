@@ -57,19 +57,21 @@ namespace SyleTec.Design
                     VisualStudio.SaveActiveDocument();
                     SetProviderDefaults();
                     MasterProvider.Modified = false;
-                    DataProviderForm lForm = new DataProviderForm(MasterProvider as IDataProvider);
-                    if (lForm.ShowDialog() == DialogResult.OK)
+                    using (DataProviderForm lForm = new DataProviderForm(MasterProvider as IDataProvider))
                     {
-                        if (MasterProvider.Modified)
+                        if (lForm.ShowDialog() == DialogResult.OK)
                         {
-                            ApplyChanges();
-                            SaveProviderDefaults();
-                            //Rewrite the class
-                            RewriteInfo lInfo = new RewriteInfo(MasterProvider, RewriteOptions.Add);
-                            DesignerHelper.RewriteOwnerFile(lInfo);
-                            //Handle references
-                            HandleReferences(lInfo);
-                            MessageDialog.ShowOkInfoMessage("Class has been succesfully created.");
+                            if (MasterProvider.Modified)
+                            {
+                                ApplyChanges();
+                                SaveProviderDefaults();
+                                //Rewrite the class
+                                RewriteInfo lInfo = new RewriteInfo(MasterProvider, RewriteOptions.Add);
+                                DesignerHelper.RewriteOwnerFile(lInfo);
+                                //Handle references
+                                HandleReferences(lInfo);
+                                MessageDialog.ShowOkInfoMessage("Class has been succesfully created.");
+                            }
                         }
                     }
                 }

@@ -370,8 +370,10 @@ namespace SyleTec.Design
 				throw new ArgumentNullException("aFolderName");
 			if (string.IsNullOrEmpty(aFolderName))
 				items = GetProject(aProjectId).ProjectItems;
-			else
+			else if (FolderExistsInProject(aProjectId, aFolderName))
 				items = GetProjectFolder(aProjectId, aFolderName).ProjectItems;
+			else
+				return false;
 
 			foreach (ProjectItem pi in items)
 			{
