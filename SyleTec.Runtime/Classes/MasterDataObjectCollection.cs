@@ -136,6 +136,9 @@ namespace SyleTec.Runtime.Classes
 		void IList.Insert(int index, object value)
 		{
 			Insert(value as MasterDataObject);
+			// Insert adds it at the end: move it to index
+			list.RemoveAt(list.Count - 1);
+			list.Insert(index, value);
 		}
 
 		bool IList.IsFixedSize

@@ -106,7 +106,7 @@ namespace SyleTec.Runtime.Utils
 		public static bool ValidateCommand(SqlCommand aCommand, SqlConnection aConnection)
 		{
 			bool lOpenedExtern;
-			bool lTempConnectionReset;
+			SqlConnection lCommandConnection;
 			SqlCommand lImplicitCommand;
 
 			if (aConnection == null)
@@ -116,7 +116,7 @@ namespace SyleTec.Runtime.Utils
 				throw new ArgumentNullException("aCommand");
 
 			lOpenedExtern = aConnection.State == ConnectionState.Closed;
-			lTempConnectionReset = aCommand.Connection == null;
+			lCommandConnection = aCommand.Connection;
 			if (aConnection.State == ConnectionState.Closed)
 				aConnection.Open();
 
@@ -128,7 +128,7 @@ namespace SyleTec.Runtime.Utils
 					lImplicitCommand.ExecuteNonQuery();
 					try
 					{
-						if (aCommand.Connection == null)
+						if (aCommand.Connection != aConnection)
 							aCommand.Connection = aConnection;
 
 						try
@@ -139,8 +139,8 @@ namespace SyleTec.Runtime.Utils
 						}
 						finally
 						{
-							if (lTempConnectionReset == true)
-								aCommand.Connection = null;
+							if (lCommandConnection != aConnection)
+								aCommand.Connection = lCommandConnection;
 						}
 					}
 					catch
