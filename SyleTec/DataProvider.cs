@@ -547,6 +547,7 @@ namespace SyleTec
 			{
 				reader.Close();
 				reader.Dispose();
+				sqlCommand.Dispose();
 			}
 		}
 
