@@ -47,6 +47,8 @@ namespace ShopApp
                     return 0;
 
                 case "add":
+                    if (aArgs.Length < 2)
+                        goto default;
                     Customer added = aData.CreateNewCustomer();
                     added.Name = aArgs[1];
                     added.Active = true;
@@ -55,6 +57,8 @@ namespace ShopApp
                     return 0;
 
                 case "rename":
+                    if (aArgs.Length < 3)
+                        goto default;
                     return WithCustomer(aData, aArgs[1], delegate(Customer aCustomer)
                     {
                         aCustomer.Name = aArgs[2];
@@ -63,9 +67,13 @@ namespace ShopApp
                     });
 
                 case "show":
+                    if (aArgs.Length < 2)
+                        goto default;
                     return WithCustomer(aData, aArgs[1], Print);
 
                 case "delete":
+                    if (aArgs.Length < 2)
+                        goto default;
                     return WithCustomer(aData, aArgs[1], delegate(Customer aCustomer)
                     {
                         aCustomer.Delete();
